@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+[CreateAssetMenu]
+public class VersionControl : ScriptableObject
+{
+    public string CurrentVersion;
+    public string VersionInDrive;
+}
