@@ -123,7 +123,7 @@ public class SeedGeneration : MonoBehaviour
         if (isCorrectSeed)
         {
             // Each id indexes roomFabs.rooms and is placed at the matching entry in poses.
-            for (int i=0; i < miniSeedInt.Length - 1; i++)
+            for (int i=0; i < miniSeedInt.Length; i++)
             {
                     Instantiate(roomFabs.rooms[miniSeedInt[i]], poses[i], Quaternion.identity);
             }
@@ -131,7 +131,7 @@ public class SeedGeneration : MonoBehaviour
     }
     public void RandomSeedStart()
     {
-        for (int i = 0; i < RandomSeed.Length-1; i++)
+        for (int i = 0; i < RandomSeed.Length; i++)
         {
             // The int overload of Random.Range excludes its upper bound, so + 1 lets limit itself
             // be picked.
