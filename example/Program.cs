@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// The engine's part: loads the Menu, types the seed and presses Start (Random without one), prints
+/// the rooms placed, then plays the hero from standard input, one "KEYS FRAMES" line at a time.
+/// </summary>
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        Scenes.Register();
+        SceneManager.LoadScene("Menu");
+        Engine.Step();
+        SeedGeneration generator = UnityEngine.Object.FindObjectOfType<SeedGeneration>();
+        if (args.Length > 0)
+        {
+            GameObject.Find("SeedField").GetComponent<TMP_InputField>().text = args[0];
+            Engine.Step();
+            generator.touchStart();
+        }
+        else
+        {
+            Engine.Step();
+            generator.touchRandom();
+        }
+        Engine.Step(10);
+
+        List<GameObject> rooms = PlacedRooms();
+        if (rooms.Count == 0)
+        {
+            Console.WriteLine("No room was placed: the seed must be 9 digits.");
+            return 1;
+        }
+        foreach (GameObject room in rooms)
+        {
+            Console.WriteLine(room.name + " at " + Format(room.transform.position));
+        }
+        List<EnemyHealth> enemies = rooms.Select(room => room.GetComponentInChildren<EnemyHealth>()).ToList();
+        GameObject hero = GameObject.FindWithTag("Player");
+
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            List<KeyCode> keys = new List<KeyCode>();
+            if (parts.Length != 2 || !int.TryParse(parts[1], out int frames) || frames < 1 || !parts[0].Split('+').All(name => Enum.TryParse(name, out KeyCode key) && AddKey(keys, key)))
+            {
+                Console.WriteLine("Cannot read '" + line + "': write KEYS FRAMES, such as RightArrow 25 or UpArrow+X 1");
+                continue;
+            }
+            keys.ForEach(Engine.Press);
+            Engine.Step(frames);
+            keys.ForEach(Engine.Release);
+            // The frame in which the keys come up.
+            Engine.Step();
+            int hearts = Enumerable.Range(0, 3).Count(i => GameObject.Find("Heart" + i).GetComponent<Image>().sprite.name == "FullHeart");
+            Console.WriteLine("hero " + Format(hero.transform.position) + " hearts " + hearts + ", enemy hp " + string.Join(" ", enemies.Select(enemy => enemy.hp)));
+        }
+        return 0;
+    }
+
+    static bool AddKey(List<KeyCode> keys, KeyCode key)
+    {
+        keys.Add(key);
+        return key != KeyCode.None;
+    }
+
+    // The rooms that the generator placed, in the order of their poses.
+    static List<GameObject> PlacedRooms()
+    {
+        List<GameObject> rooms = new List<GameObject>();
+        foreach (string name in new[] { "Room0", "Room1", "Room2" })
+        {
+            GameObject room;
+            while ((room = GameObject.Find(name + "(Clone)")) != null)
+            {
+                room.name = name;
+                rooms.Add(room);
+            }
+        }
+        return rooms.OrderBy(room => room.transform.position.x).ToList();
+    }
+
+    static string Format(Vector3 position)
+    {
+        return "(" + position.x.ToString("0.00") + ", " + position.y.ToString("0.00") + ")";
+    }
+}
