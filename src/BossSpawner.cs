@@ -20,13 +20,14 @@ public class BossSpawner : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Only the first tier spawns anything, and the other tiers do nothing.
-        if(Tier == 0)
+        // The fourth and fifth tiers have no bosses of their own.
+        GameObject[] tierBosses = Tier == tiers.first ? bosses.BossesFirstTier : Tier == tiers.second ? bosses.BossesSexondTier : Tier == tiers.third ? bosses.BossesThirdTier : null;
+        if(tierBosses != null)
         {
             // The int overload excludes the maximum, so every index in the array is valid.
-            int rnd = Random.Range(0, bosses.BossesFirstTier.Length);
+            int rnd = Random.Range(0, tierBosses.Length);
 
-            Instantiate(bosses.BossesFirstTier[rnd], transform.position, Quaternion.identity);
+            Instantiate(tierBosses[rnd], transform.position, Quaternion.identity);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -26,16 +25,6 @@ public class PlayerTests : World
         Engine.Press(key);
         Engine.Step(frames);
         Engine.Release(key);
-    }
-
-    static T Find<T>(string name)
-    {
-        return GameObject.Find(name).GetComponent<T>();
-    }
-
-    static int FullHearts()
-    {
-        return Enumerable.Range(0, 3).Count(i => Find<Image>("Heart" + i).sprite.name == "FullHeart");
     }
 
     bool InState(string state)
