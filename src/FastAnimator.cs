@@ -32,6 +32,16 @@ public class FastAnimator : MonoBehaviour
         }
         if (curTime <= 0)
         {
+            if(lastFrame < sprtes.Length - 1)
+            {
+                lastFrame ++;
+            }
+            else
+            {
+                lastFrame = 0;
+            }
+
+            // The timer is taken from the sprite that is shown next.
             if (!OneTimer)
             {
                 // StartTime needs at least as many entries as sprites unless OneTimer is set.
@@ -40,16 +50,6 @@ public class FastAnimator : MonoBehaviour
             else
             {
                 curTime = StartTime[0];
-            }
-
-            // The timer is taken from the current frame, but the sprite moves on to the next one.
-            if(lastFrame < sprtes.Length - 1)
-            {
-                lastFrame ++;
-            }
-            else
-            {
-                lastFrame = 0;
             }
         }
         else
