@@ -101,7 +101,6 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool inScene = true;
         internal bool kept;
         private bool active = true;
         private readonly Transform ownTransform;

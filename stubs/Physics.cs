@@ -138,16 +138,7 @@ namespace UnityEngine
 
         public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true)
         {
-            if (ignore)
-            {
-                ignoredPairs.Add((collider1, collider2));
-                ignoredPairs.Add((collider2, collider1));
-            }
-            else
-            {
-                ignoredPairs.Remove((collider1, collider2));
-                ignoredPairs.Remove((collider2, collider1));
-            }
+            Record(ignoredPairs, collider1, collider2, ignore);
         }
 
         public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2)
@@ -157,21 +148,27 @@ namespace UnityEngine
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
-            if (ignore)
-            {
-                ignoredLayers.Add((layer1, layer2));
-                ignoredLayers.Add((layer2, layer1));
-            }
-            else
-            {
-                ignoredLayers.Remove((layer1, layer2));
-                ignoredLayers.Remove((layer2, layer1));
-            }
+            Record(ignoredLayers, layer1, layer2, ignore);
         }
 
         public static bool GetIgnoreLayerCollision(int layer1, int layer2)
         {
             return ignoredLayers.Contains((layer1, layer2));
+        }
+
+        // Both orders of the pair are kept, so either order reads it back.
+        private static void Record<T>(HashSet<(T, T)> pairs, T first, T second, bool ignore)
+        {
+            if (ignore)
+            {
+                pairs.Add((first, second));
+                pairs.Add((second, first));
+            }
+            else
+            {
+                pairs.Remove((first, second));
+                pairs.Remove((second, first));
+            }
         }
 
         internal static IEnumerable<Collider2D> Colliders(int layerMask)
