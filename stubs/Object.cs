@@ -108,10 +108,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -358,13 +354,13 @@ namespace UnityEngine
             get { return rotation * Vector3.right; }
         }
 
-        public Vector3 TransformPoint(Vector3 point)
+        internal Vector3 TransformPoint(Vector3 point)
         {
             Vector3 inParent = localPosition + localRotation * Vector3.Scale(localScale, point);
             return parentTransform == null ? inParent : parentTransform.TransformPoint(inParent);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 inParent = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
             return Divide(Quaternion.Inverse(localRotation) * (inParent - localPosition), localScale);

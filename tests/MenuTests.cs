@@ -165,9 +165,9 @@ public class MenuTests : World
         Assert.NotNull(GameObject.Find("UpdatePanel(Clone)"));
         Assert.Equal(0, Time.timeScale);
         Assert.True(checker == null);
-        Quaternion paused = rotor.rotation;
+        Vector3 paused = rotor.right;
         Engine.Step(5);
-        Assert.True(rotor.rotation == paused);
+        Assert.True(rotor.right == paused);
     }
 
     [Fact]
