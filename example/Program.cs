@@ -5,7 +5,6 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 /// <summary>
 /// The engine's part: loads the Menu, types the seed and presses Start (Random without one), prints
@@ -49,28 +48,28 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            List<KeyCode> keys = new List<KeyCode>();
-            if (parts.Length != 2 || !int.TryParse(parts[1], out int frames) || frames < 1 || !parts[0].Split('+').All(name => Enum.TryParse(name, out KeyCode key) && AddKey(keys, key)))
+            if (!TryRead(line, out KeyCode[] keys, out int frames))
             {
                 Console.WriteLine("Cannot read '" + line + "': write KEYS FRAMES, such as RightArrow 25 or UpArrow+X 1");
                 continue;
             }
-            keys.ForEach(Engine.Press);
+            Array.ForEach(keys, Engine.Press);
             Engine.Step(frames);
-            keys.ForEach(Engine.Release);
+            Array.ForEach(keys, Engine.Release);
             // The frame in which the keys come up.
             Engine.Step();
-            int hearts = Enumerable.Range(0, 3).Count(i => GameObject.Find("Heart" + i).GetComponent<Image>().sprite.name == "FullHeart");
-            Console.WriteLine("hero " + Format(hero.transform.position) + " hearts " + hearts + ", enemy hp " + string.Join(" ", enemies.Select(enemy => enemy.hp)));
+            Console.WriteLine("hero " + Format(hero.transform.position) + " hearts " + Scenes.FullHearts() + ", enemy hp " + string.Join(" ", enemies.Select(enemy => enemy.hp)));
         }
         return 0;
     }
 
-    static bool AddKey(List<KeyCode> keys, KeyCode key)
+    // A line "KEYS FRAMES": KeyCode names joined by +, and a frame count above 0.
+    static bool TryRead(string line, out KeyCode[] keys, out int frames)
     {
-        keys.Add(key);
-        return key != KeyCode.None;
+        string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        frames = 0;
+        keys = parts.Length == 2 ? parts[0].Split('+').Select(name => Enum.TryParse(name, out KeyCode key) && Enum.IsDefined(key) ? key : KeyCode.None).ToArray() : new KeyCode[0];
+        return parts.Length == 2 && int.TryParse(parts[1], out frames) && frames > 0 && !keys.Contains(KeyCode.None);
     }
 
     // The rooms that the generator placed, in the order of their poses.

@@ -1,3 +1,4 @@
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -99,6 +100,12 @@ public static class Scenes
         Add<CameraMoover>(camera, "speed", 5, "YOffset", 1, "BoxSize", new Vector2(1, 1), "mask", 1 << 9);
         Obj("BackButton").AddComponent<BackToMenu>();
         return hero;
+    }
+
+    // The hearts of the Game scene that show full.
+    public static int FullHearts()
+    {
+        return Enumerable.Range(0, 3).Count(i => GameObject.Find("Heart" + i).GetComponent<Image>().sprite.name == "FullHeart");
     }
 
     static AudioSource Sound(string name, GameObject owner)

@@ -411,11 +411,17 @@ namespace UnityEngine
             }
         }
 
+        // Takes out of the list the entries whose time has come.
+        private static List<T> TakeDue<T>(List<T> pending, Func<T, double> due)
+        {
+            List<T> ready = pending.Where(entry => time + 1e-6 >= due(entry)).ToList();
+            pending.RemoveAll(entry => time + 1e-6 >= due(entry));
+            return ready;
+        }
+
         private static void RunInvokes()
         {
-            List<(MonoBehaviour owner, string method, double due)> due = invokes.Where(i => time + 1e-6 >= i.due).ToList();
-            invokes.RemoveAll(i => time + 1e-6 >= i.due);
-            foreach (var (owner, method, _) in due)
+            foreach (var (owner, method, _) in TakeDue(invokes, i => i.due))
             {
                 if (owner)
                 {
@@ -426,9 +432,7 @@ namespace UnityEngine
 
         private static void RunDestroys()
         {
-            List<(Object target, double due)> due = destroys.Where(d => time + 1e-6 >= d.due).ToList();
-            destroys.RemoveAll(d => time + 1e-6 >= d.due);
-            foreach (var (target, _) in due)
+            foreach (var (target, _) in TakeDue(destroys, d => d.due))
             {
                 DestroyNow(target);
             }

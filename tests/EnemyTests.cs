@@ -99,10 +99,10 @@ public class EnemyTests : World
         Engine.Step(10);
         Assert.Equal(4, chaser.position.x, 3);
         Assert.Equal(2, guard.transform.position.y, 3);
-        Assert.Equal(3, FullHearts());
+        Assert.Equal(3, Scenes.FullHearts());
         Engine.Step(30);
         Assert.True(guard.transform.position == new Vector3(0, 0.5f, 0));
-        Assert.Equal(2, FullHearts());
+        Assert.Equal(2, Scenes.FullHearts());
     }
 
     [Fact]
@@ -207,7 +207,7 @@ public class EnemyTests : World
                 health.hp -= 10;
                 Engine.Step(2);
                 Assert.Equal(100, health.hp);
-                Assert.Equal(2, FullHearts());
+                Assert.Equal(2, Scenes.FullHearts());
             }
         }
         Assert.Equal(3, seen.Count);
@@ -230,14 +230,14 @@ public class EnemyTests : World
         boss.handAttak(1);
         Assert.Equal("Hand", GameObject.Find("Hand").name);
         Engine.Step(2);
-        Assert.Equal(1, FullHearts());
+        Assert.Equal(1, Scenes.FullHearts());
         boss.offHandAttak();
         Assert.Null(GameObject.Find("Hand"));
 
         Transform deathZone = GameObject.Find("DeathZone").transform;
         deathZone.position = new Vector3(0, 0.5f, 0);
         Engine.Step();
-        Assert.Equal(0, FullHearts());
+        Assert.Equal(0, Scenes.FullHearts());
         Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("KillPlayer"));
         Assert.True(boss.GetComponent<AudioSource>().isPlaying);
         deathZone.position = new Vector3(-20, 0, 0);
@@ -267,7 +267,7 @@ public class EnemyTests : World
         Assert.True(line.GetPosition(0) == new Vector3(0, 5, 0));
         Assert.True(line.GetPosition(1) == new Vector3(0, 1, 0));
         Assert.True(particle.position == new Vector3(0, 1, 0));
-        Assert.Equal(2, FullHearts());
+        Assert.Equal(2, Scenes.FullHearts());
         Engine.Step(30);
         Assert.True(turret == null);
 
@@ -290,9 +290,9 @@ public class EnemyTests : World
         Engine.Step(100);
         Assert.True(nuke == null);
         Assert.Equal(1.25f, GameObject.Find("Flash(Clone)").transform.position.y, 0);
-        Assert.Equal(2, FullHearts());
+        Assert.Equal(2, Scenes.FullHearts());
         Engine.Step(60);
-        Assert.Equal(2, FullHearts());
+        Assert.Equal(2, Scenes.FullHearts());
 
         Transform missile = Add<homingMssiles>(Obj("Missile", 0, 8.5f), "rotationSpeed", 50, "speed", 5).transform;
         Engine.Step(10);

@@ -84,22 +84,22 @@ public class PlayerTests : World
         health.TakeDamageCoeff = 2;
         health.TakeDamage(1);
         Engine.Step();
-        Assert.Equal(1, FullHearts());
+        Assert.Equal(1, Scenes.FullHearts());
         health.TakeDamage(1);
         Engine.Step();
-        Assert.Equal(1, FullHearts());
+        Assert.Equal(1, Scenes.FullHearts());
 
         Engine.Step(51);
         Hold(KeyCode.S);
         health.TakeDamage(1);
         Engine.Step();
-        Assert.Equal(1, FullHearts());
+        Assert.Equal(1, Scenes.FullHearts());
         Assert.NotNull(GameObject.Find("ParrySource(Clone)"));
 
         Engine.Step(51);
         health.TakeDamage(1);
         Engine.Step();
-        Assert.Equal(0, FullHearts());
+        Assert.Equal(0, Scenes.FullHearts());
         Assert.NotNull(GameObject.Find("DieScreen"));
         Assert.False(hero.GetComponent<PlayerController>().CanMoove);
         Engine.Step();
@@ -138,7 +138,7 @@ public class PlayerTests : World
             health.Heal();
         }
         Engine.Step();
-        Assert.Equal(3, FullHearts());
+        Assert.Equal(3, Scenes.FullHearts());
         Assert.True(Find<AudioSource>("HealSound").isPlaying);
 
         health.FirstCharUltFill.fillAmount = 1;

@@ -1,6 +1,4 @@
-using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -17,11 +15,5 @@ public abstract class World
     protected static T Find<T>(string name)
     {
         return GameObject.Find(name).GetComponent<T>();
-    }
-
-    // The hearts of the example's Game scene that show full.
-    protected static int FullHearts()
-    {
-        return Enumerable.Range(0, 3).Count(i => Find<Image>("Heart" + i).sprite.name == "FullHeart");
     }
 }
