@@ -21,7 +21,19 @@ public class BossSpawner : MonoBehaviour
     void Start()
     {
         // The fourth and fifth tiers have no bosses of their own.
-        GameObject[] tierBosses = Tier == tiers.first ? bosses.BossesFirstTier : Tier == tiers.second ? bosses.BossesSexondTier : Tier == tiers.third ? bosses.BossesThirdTier : null;
+        GameObject[] tierBosses = null;
+        if (Tier == tiers.first)
+        {
+            tierBosses = bosses.BossesFirstTier;
+        }
+        else if (Tier == tiers.second)
+        {
+            tierBosses = bosses.BossesSexondTier;
+        }
+        else if (Tier == tiers.third)
+        {
+            tierBosses = bosses.BossesThirdTier;
+        }
         if(tierBosses != null)
         {
             // The int overload excludes the maximum, so every index in the array is valid.

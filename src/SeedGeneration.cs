@@ -80,7 +80,7 @@ public class SeedGeneration : MonoBehaviour
             }
         }
         // needChar must be at least three times miniSeed.Length, or Substring throws.
-        if (seed.Length == needChar)
+        if (field.text.Length == needChar)
         {
             isCorrectSeed = true;
             for (int j = 0; j < miniSeed.Length; j++)

@@ -58,7 +58,7 @@ public class MenuTests : World
     [Fact]
     public void SeedWithALetterIsWipedAndStartsNothing()
     {
-        SeedGeneration generator = TypeSeed("12x");
+        SeedGeneration generator = TypeSeed("0010x2000");
         Assert.Equal("", GameObject.Find("SeedField").GetComponent<TMP_InputField>().text);
         generator.touchStart();
         Engine.Step(6);
