@@ -44,6 +44,7 @@ public static class Program
         }
         List<EnemyHealth> enemies = rooms.Select(room => room.GetComponentInChildren<EnemyHealth>()).ToList();
         GameObject hero = GameObject.FindWithTag("Player");
+        Transform camera = Camera.main.transform;
 
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -58,7 +59,8 @@ public static class Program
             Array.ForEach(keys, Engine.Release);
             // The frame in which the keys come up.
             Engine.Step();
-            Console.WriteLine("hero " + Format(hero.transform.position) + " hearts " + Scenes.FullHearts() + ", enemy hp " + string.Join(" ", enemies.Select(enemy => enemy.hp)));
+            Console.WriteLine("hero " + Format(hero.transform.position) + " camera " + Format(camera.position)
+                + " hearts " + Scenes.FullHearts() + ", enemy hp " + string.Join(" ", enemies.Select(enemy => enemy.hp)));
         }
         return 0;
     }

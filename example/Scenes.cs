@@ -76,7 +76,12 @@ public static class Scenes
 
         GameObject hero = Box("Hero", 0, 0.5f, PlayerLayer, "Player");
         hero.AddComponent<Rigidbody2D>();
-        hero.AddComponent<Animator>();
+        Animator animator = hero.AddComponent<Animator>();
+        foreach (string attack in new[] { "attakRight", "attakUp", "attakDown" })
+        {
+            Engine.Clip(animator, attack, attack, 0.2f);
+        }
+        Engine.Clip(animator, "Ult", "FirstCharUlt", 1, (0, "activateUltVelocity"), (0.5f, "CastArrow"));
         hero.AddComponent<SpriteRenderer>();
         Add<PlayerController>(hero, "speed", 5, "jumpForce", 10, "keys", ScriptableObject.CreateInstance<Keys>(),
             "_rayPos", Obj("RayPos", 0, 0, hero.transform).transform, "Ground", 1 << GroundLayer, "checkGroundDistance", new Vector2(0.8f, 0.2f),
@@ -84,7 +89,7 @@ public static class Scenes
             "RightAttackPosition", Obj("RightAttack", 1, 0.5f, hero.transform).transform, "RightAttackSize", new Vector2(1.5f, 1),
             "UpAttackPosition", Obj("UpAttack", 0, 1.5f, hero.transform).transform, "UpAttackSize", new Vector2(1, 1.5f),
             "DownAttackPosition", Obj("DownAttack", 0, -0.5f, hero.transform).transform, "DownAttackSize", new Vector2(1, 1.5f),
-            "HitSound", Sound("HitSound", hero), "HitOrb", Prefab("HitOrb"), "rightAnim", "attakRight", "upAnim", "attakUp", "downAnim", "attakDown");
+            "HitSound", Sound("HitSound", hero), "HitOrb", HitOrb(), "rightAnim", "attakRight", "upAnim", "attakUp", "downAnim", "attakDown");
         Add<PlayerHealth>(hero, "TakeDamageCoeff", 1, "DieScreen", dieScreen, "MaxHp", 3, "curHp", 3, "Herts", hearts,
             "fullHp", new Sprite { name = "FullHeart" }, "emptyHp", new Sprite { name = "EmptyHeart" }, "UnDamageblTime", 1, "normal", Color.white, "frame", Color.red,
             "parrySource", Prefab("ParrySource"), "parryResetSource", Prefab("ParryReady"), "resetParryTime", 0.5f, "resetColor", Color.red, "activeColor", Color.white, "Emmision", 1,
@@ -111,6 +116,14 @@ public static class Scenes
     static AudioSource Sound(string name, GameObject owner)
     {
         return Obj(name, 0, 0, owner.transform).AddComponent<AudioSource>();
+    }
+
+    // The orb that flies to the hero after a hit; its sound object goes after a second.
+    static GameObject HitOrb()
+    {
+        GameObject orb = Prefab("HitOrb");
+        Add<HealEffect>(orb, "source", Add<AutoDestroyer>(Prefab("HealSource"), "time", 1).gameObject);
+        return orb;
     }
 
     static GameObject TeleportPoint()

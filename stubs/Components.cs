@@ -36,17 +36,38 @@ namespace UnityEngine
         public Texture GetTexture(string name) { return values.TryGetValue(name, out object v) ? (Texture)v : null; }
         public void SetFloat(string name, float value) { values[name] = value; }
         public float GetFloat(string name) { return values.TryGetValue(name, out object v) ? (float)v : 0; }
+
+        // A clone's own material starts with the same values.
+        internal static Material CopyOf(Material material)
+        {
+            if (material == null)
+            {
+                return null;
+            }
+            Material copy = new Material();
+            foreach (KeyValuePair<string, object> pair in material.values)
+            {
+                copy.values[pair.Key] = pair.Value;
+            }
+            return copy;
+        }
     }
 
     public class Renderer : Component
     {
         private Material ownMaterial;
-        public bool enabled = true;
 
         public Material material
         {
             get { return ownMaterial ??= new Material(); }
             set { ownMaterial = value; }
+        }
+
+        internal override Component CloneFor(GameObject go)
+        {
+            Renderer copy = (Renderer)base.CloneFor(go);
+            copy.ownMaterial = Material.CopyOf(ownMaterial);
+            return copy;
         }
     }
 
@@ -88,20 +109,66 @@ namespace UnityEngine
     }
 
     // No controller asset: SetTrigger makes the trigger's name the current state, and Play sets
-    // the state directly, which the host does in place of clips.
+    // the state directly. The host may give a trigger a clip (Engine.Clip): the trigger then enters
+    // the clip's state, the clip's events are called on the object's scripts as its time passes,
+    // and the entry state ("") comes back once its length has passed.
     public class Animator : Behaviour
     {
         private string state = "";
         private Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        internal Dictionary<string, Clip> clips = new Dictionary<string, Clip>();
+        private Clip playing;
+        private float clipTime;
 
-        public void SetTrigger(string name) { state = name; }
-        public void Play(string stateName) { state = stateName; }
+        internal sealed class Clip
+        {
+            internal string state;
+            internal float length;
+            internal (float time, string method)[] events;
+        }
+
+        public void SetTrigger(string name)
+        {
+            clips.TryGetValue(name, out playing);
+            state = playing == null ? name : playing.state;
+            clipTime = 0;
+        }
+
+        public void Play(string stateName)
+        {
+            state = stateName;
+            playing = null;
+        }
+
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo(state);
+        }
+
+        // Steps the playing clip after Update.
+        internal void StepClip(float deltaTime)
+        {
+            if (playing == null)
+            {
+                return;
+            }
+            float from = clipTime;
+            clipTime += deltaTime;
+            foreach (var (time, method) in playing.events)
+            {
+                if (time >= from && time < clipTime)
+                {
+                    Engine.Send(gameObject, method);
+                }
+            }
+            if (playing != null && clipTime >= playing.length)
+            {
+                state = "";
+                playing = null;
+            }
         }
 
         internal override Component CloneFor(GameObject go)
@@ -181,6 +248,13 @@ namespace UnityEngine.UI
         public void SetNativeSize()
         {
             size = new Vector2(sprite.texture.width, sprite.texture.height);
+        }
+
+        internal override Component CloneFor(GameObject go)
+        {
+            Image copy = (Image)base.CloneFor(go);
+            copy.ownMaterial = Material.CopyOf(ownMaterial);
+            return copy;
         }
     }
 }

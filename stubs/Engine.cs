@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine, not the engine: the host side. Engine holds the one world, runs
-// frames (Awake, Start, FixedUpdate, physics step, Update, coroutines and Invoke calls, LateUpdate,
-// destroys), loads registered scenes, presses keys and fills serialized fields.
+// frames (Awake, Start, FixedUpdate, physics step, Update, coroutines and Invoke calls, animator
+// clips, LateUpdate, destroys), loads registered scenes, presses keys and fills serialized fields.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,6 +31,8 @@ namespace UnityEngine
         private static string pendingScene;
 
         public static bool QuitRequested;
+        // What the callbacks threw, as it was printed.
+        public static readonly List<string> Errors = new List<string>();
         public static Vector3 Mouse;
 
         // An empty world: no objects, prefabs, scenes or keys; time 0 and timeScale 1.
@@ -52,6 +54,7 @@ namespace UnityEngine
             realtime = 0;
             timeScale = 1;
             QuitRequested = false;
+            Errors.Clear();
             Mouse = Vector3.zero;
         }
 
@@ -69,6 +72,14 @@ namespace UnityEngine
         public static void Release(KeyCode key)
         {
             held.Remove(key);
+        }
+
+        // Gives the trigger a clip of the animator's controller: the state it enters, its length, and
+        // the events (script method names) it calls at their times.
+        public static void Clip(Animator animator, string trigger, string state, float length,
+            params (float time, string method)[] events)
+        {
+            animator.clips[trigger] = new Animator.Clip { state = state, length = length, events = events };
         }
 
         // Takes the object and its children out of the scene; Instantiate clones it.
@@ -126,6 +137,7 @@ namespace UnityEngine
                 Broadcast("Update");
                 RunCoroutines();
                 RunInvokes();
+                StepAnimators();
                 Broadcast("LateUpdate");
                 RunDestroys();
             }
@@ -293,8 +305,14 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Console.Error.WriteLine(behaviour.GetType().Name + "." + name + ": " + e.InnerException);
+                Print(behaviour.GetType().Name + "." + name + ": " + e.InnerException);
             }
+        }
+
+        private static void Print(string error)
+        {
+            Errors.Add(error);
+            Console.Error.WriteLine(error);
         }
 
         private static MethodInfo Find(Type type, string name, int parameters)
@@ -356,16 +374,17 @@ namespace UnityEngine
             touching = now;
             foreach (var (a, b) in entered)
             {
-                SendTrigger(a.gameObject, b);
-                SendTrigger(b.gameObject, a);
+                Send(a.gameObject, "OnTriggerEnter2D", b);
+                Send(b.gameObject, "OnTriggerEnter2D", a);
             }
         }
 
-        private static void SendTrigger(GameObject target, Collider2D other)
+        // Calls the method on each script of the object.
+        internal static void Send(GameObject target, string method, params object[] args)
         {
             foreach (MonoBehaviour behaviour in target.components.OfType<MonoBehaviour>().ToList())
             {
-                Call(behaviour, "OnTriggerEnter2D", other);
+                Call(behaviour, method, args);
             }
         }
 
@@ -378,7 +397,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Console.Error.WriteLine(coroutine.owner.GetType().Name + " coroutine: " + e);
+                Print(coroutine.owner.GetType().Name + " coroutine: " + e);
                 return false;
             }
             if (!more)
@@ -426,6 +445,17 @@ namespace UnityEngine
                 if (owner)
                 {
                     Call(owner, method);
+                }
+            }
+        }
+
+        private static void StepAnimators()
+        {
+            foreach (Animator animator in Live().SelectMany(go => go.components.OfType<Animator>()).ToList())
+            {
+                if (animator && animator.enabled)
+                {
+                    animator.StepClip(FixedStep * timeScale);
                 }
             }
         }

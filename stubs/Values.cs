@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine, not the engine: vectors, rotations, colours, maths, random
 // numbers, layer masks, key codes, time and input.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -42,7 +41,6 @@ namespace UnityEngine
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
         // Equal within 1e-5, the engine's rule.
@@ -51,7 +49,6 @@ namespace UnityEngine
 
         public override bool Equals(object other) { return other is Vector2 v && v.x == x && v.y == y; }
         public override int GetHashCode() { return HashCode.Combine(x, y); }
-        public override string ToString() { return "(" + x + ", " + y + ")"; }
 
         public static float Distance(Vector2 a, Vector2 b)
         {
@@ -60,19 +57,12 @@ namespace UnityEngine
 
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
         {
-            t = Mathf.Clamp01(t);
-            return a + (b - a) * t;
+            return Vector3.Lerp(a, b, t);
         }
 
         public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
         {
-            Vector2 toTarget = target - current;
-            float distance = toTarget.magnitude;
-            if (distance <= maxDistanceDelta || distance == 0)
-            {
-                return target;
-            }
-            return current + toTarget / distance * maxDistanceDelta;
+            return Vector3.MoveTowards(current, target, maxDistanceDelta);
         }
     }
 
@@ -103,7 +93,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
         // Equal within 1e-5, the engine's rule.
@@ -112,16 +101,10 @@ namespace UnityEngine
 
         public override bool Equals(object other) { return other is Vector3 v && v.x == x && v.y == y && v.z == z; }
         public override int GetHashCode() { return HashCode.Combine(x, y, z); }
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 
         public static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        }
-
-        public static float Distance(Vector3 a, Vector3 b)
-        {
-            return (a - b).magnitude;
         }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
@@ -264,7 +247,6 @@ namespace UnityEngine
 
         public override bool Equals(object other) { return other is Color c && c.r == r && c.g == g && c.b == b && c.a == a; }
         public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
-        public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
 
         public static Color LerpUnclamped(Color x, Color y, float t)
         {
@@ -329,8 +311,8 @@ namespace UnityEngine
     public enum KeyCode
     {
         None,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, Space, Return, Escape,
+        A, C, S, W, X, Z,
+        UpArrow, DownArrow, RightArrow, LeftArrow,
     }
 
     public static class Time

@@ -34,7 +34,7 @@ public class EnemyTests : World
     public void EnemyFlashesRedAndDiesIntoItsRemainsFreeingSpineAndSphere()
     {
         EnemyHealth enemy = Enemy(2, 3);
-        Set(enemy, "DiePrefab", Prefab("Remains"), "dieEffect", Prefab("DieEffect"), "Red", Color.red, "Normal", Color.white, "headeche", true, "sphere", Sphere(2, enemy.transform).gameObject);
+        Set(enemy, "DiePrefab", Prefab("Remains"), "dieEffect", Prefab("DieEffect"), "Red", Color.red, "Normal", Color.white, "headeche", true, "sphere", Sphere(9, enemy.transform).gameObject);
         GameObject spine = Box("Spine", 2, 0);
         spine.transform.parent = enemy.transform;
         spine.GetComponent<BoxCollider2D>().isTrigger = true;
@@ -49,6 +49,7 @@ public class EnemyTests : World
         Assert.True(renderer.color == Color.red);
         Engine.Step(25);
         Assert.True(renderer.color == Color.white);
+        Assert.Equal(2, enemy.hp);
         enemy.fullHeal();
         Assert.Equal(3, enemy.hp);
 
@@ -111,14 +112,18 @@ public class EnemyTests : World
         RoomFabs fabs = ScriptableObject.CreateInstance<RoomFabs>();
         fabs.BossesFirstTier = new[] { Prefab("FirstBoss") };
         fabs.BossesSexondTier = new[] { Prefab("SecondBoss") };
+        fabs.BossesThirdTier = new[] { Prefab("ThirdBoss") };
         Add<BossSpawner>(Obj("First", 1, 2), "Tier", 0).bosses = fabs;
         Add<BossSpawner>(Obj("Second", 5, 2), "Tier", 1).bosses = fabs;
+        Add<BossSpawner>(Obj("Third", 9, 2), "Tier", 2).bosses = fabs;
         Engine.Step();
         Assert.Equal(new[] { new Vector3(1, 2, 0) }, TakeAll("FirstBoss(Clone)"));
         Assert.Equal(new[] { new Vector3(5, 2, 0) }, TakeAll("SecondBoss(Clone)"));
+        Assert.Equal(new[] { new Vector3(9, 2, 0) }, TakeAll("ThirdBoss(Clone)"));
     }
 
     GameObject[] borders;
+    GameObject[] hands;
     Image bar;
 
     OmegaBoss Boss(float x)
@@ -131,7 +136,7 @@ public class EnemyTests : World
         bar.tag = "BossBarFieldTvBoss";
         GameObject boss = Obj("Boss", x, 0.5f);
         boss.AddComponent<Animator>();
-        GameObject[] hands = { Box("Hand", x + 4, 0.5f), Box("Hand", 0.5f, 0.5f) };
+        hands = new[] { Box("Hand", x + 4, 0.5f), Box("Hand", 0.5f, 0.5f) };
         foreach (GameObject hand in hands)
         {
             hand.GetComponent<BoxCollider2D>().isTrigger = true;
@@ -205,7 +210,9 @@ public class EnemyTests : World
                 Assert.True(GameObject.Find("Counter(Clone)").transform.position == new Vector3(10, 2, 0));
                 Assert.True(Find<AudioSource>("Static").isPlaying);
                 health.hp -= 10;
-                Engine.Step(2);
+                Engine.Step();
+                Assert.Equal(140, health.hp);
+                Engine.Step();
                 Assert.Equal(100, health.hp);
                 Assert.Equal(2, Scenes.FullHearts());
             }
@@ -227,8 +234,10 @@ public class EnemyTests : World
         Engine.Step(2);
         Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("handAttak"));
         Assert.NotNull(GameObject.Find("HandSource(Clone)"));
+        boss.handAttak(0);
         boss.handAttak(1);
-        Assert.Equal("Hand", GameObject.Find("Hand").name);
+        Assert.False(hands[0].activeSelf);
+        Assert.True(hands[1].activeSelf);
         Engine.Step(2);
         Assert.Equal(1, Scenes.FullHearts());
         boss.offHandAttak();
@@ -283,11 +292,15 @@ public class EnemyTests : World
         GameObject hero = Scenes.Game();
         GameObject blast = Prefab("Blast");
         Add<NukeDetonate>(blast, "size", 2, "mask", 1 << Scenes.PlayerLayer);
-        Transform nuke = Add<Nuke>(Obj("Nuke", 0, 10), "speed", 5, "speedBoostCoeff", 1, "maxSpeedByRotate", 100, "offset", -90,
+        Transform nuke = Add<Nuke>(Obj("Nuke", 0, 10), "speed", 5, "speedBoostCoeff", 0.5f, "maxSpeedByRotate", 100, "offset", -90,
             "size", new Vector2(0.5f, 0.5f), "DetonateSource", blast, "DetonateEfffect", Prefab("Flash")).transform;
         Engine.Step();
         Assert.True(nuke.up == new Vector3(0, -1, 0));
-        Engine.Step(100);
+        float start = nuke.position.y;
+        Engine.Step(10);
+        // 5.08 to 5.44 units a second.
+        Assert.Equal(1.052f, start - nuke.position.y, 2);
+        Engine.Step(90);
         Assert.True(nuke == null);
         Assert.Equal(1.25f, GameObject.Find("Flash(Clone)").transform.position.y, 0);
         Assert.Equal(2, Scenes.FullHearts());

@@ -65,7 +65,7 @@ public class LevelTests : World
         Assert.False(teleporter.IsActivated);
         Assert.True(button.transform.position == new Vector3(5, 0, 0));
 
-        Add<TeleportToRoom>(Obj("ToRoom"), "coordinate", new[] { new Vector2(40, 2) }).teleport();
+        Add<TeleportToRoom>(Obj("ToRoom"), "coordinate", new[] { new Vector2(10, 0), new Vector2(40, 2) }, "i", 1).teleport();
         Assert.True(hero.transform.position == new Vector3(40, 2, 0));
         Assert.True(Camera.main.transform.position == new Vector3(40, 2, -10));
     }
@@ -121,12 +121,12 @@ public class LevelTests : World
     {
         GameObject block = Obj("Block");
         SpriteRenderer renderer = block.AddComponent<SpriteRenderer>();
-        Sprite[] sprites = { new Sprite(), new Sprite(), new Sprite() };
+        Sprite[] sprites = { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
         BlockHealth health = Add<BlockHealth>(block, "sprites", sprites);
         health.TakeDamage(1);
         Assert.Same(sprites[1], renderer.sprite);
-        health.TakeDamage(1);
-        Assert.Same(sprites[2], renderer.sprite);
+        health.TakeDamage(2);
+        Assert.Same(sprites[3], renderer.sprite);
         health.TakeDamage(1);
         Engine.Step();
         Assert.True(block == null);

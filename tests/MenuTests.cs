@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -33,6 +34,8 @@ public class MenuTests : World
         Engine.Step();
         Assert.Equal("Dungeon", title.text);
         Assert.Equal("{\"language\":1,\"maxLang\":1}", File.ReadAllText(file));
+        GameObject.Find("Language").GetComponent<swapLang>().SwapLang();
+        Assert.Equal("{\"language\":0,\"maxLang\":1}", File.ReadAllText(file));
     }
 
     static SeedGeneration TypeSeed(string seed)
@@ -64,6 +67,31 @@ public class MenuTests : World
         Engine.Step(6);
         Assert.NotNull(GameObject.Find("SeedField"));
         Assert.Null(GameObject.Find("Hero"));
+    }
+
+    [Fact]
+    public void RandomPlacesARoomAtEveryPoseFromEveryId()
+    {
+        SeedGeneration generator = TypeSeed("");
+        generator.touchRandom();
+        Engine.Step(6);
+        List<float> placed = new List<float>();
+        foreach (string name in new[] { "Room0(Clone)", "Room1(Clone)", "Room2(Clone)" })
+        {
+            for (GameObject room; (room = GameObject.Find(name)) != null; room.name = "Placed")
+            {
+                placed.Add(room.transform.position.x);
+            }
+        }
+        placed.Sort();
+        Assert.Equal(new float[] { 0, 30, 60 }, placed);
+
+        for (int i = 0; i < 20; i++)
+        {
+            generator.RandomSeedStart();
+        }
+        Assert.NotNull(GameObject.Find("Room0(Clone)"));
+        Assert.NotNull(GameObject.Find("Room2(Clone)"));
     }
 
     [Fact]
@@ -179,6 +207,9 @@ public class MenuTests : World
         Assert.Equal("", text.text);
         Engine.Step();
         Assert.Equal("50 best 50", text.text);
+        Time.timeScale = 2;
+        Engine.Step(3);
+        Assert.Equal("25 best 50", text.text);
     }
 
     [Fact]

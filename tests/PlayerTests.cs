@@ -58,9 +58,15 @@ public class PlayerTests : World
     }
 
     [Fact]
-    public void XStrikesTheEnemyInItsBoxAndDownXBouncesTheHero()
+    public void XStrikesTheEnemyInItsBoxWhileItsClipPlaysAndUpOrDownXPushTheHero()
     {
-        EnemyHealth enemy = Enemy(1.5f, 0.5f);
+        EnemyHealth enemy = Enemy(10, 0.5f);
+        Hold(KeyCode.X);
+        Engine.Step(10);
+        enemy.transform.position = new Vector3(1.5f, 0.5f, 0);
+        Engine.Step();
+        Assert.Equal(5, enemy.hp);
+
         Hold(KeyCode.X);
         Assert.True(InState("attakRight"));
         Engine.Step();
@@ -76,6 +82,14 @@ public class PlayerTests : World
         Hold(KeyCode.X, 2);
         Assert.Equal(3, enemy.hp);
         Assert.Equal(20, body.velocity.y, 3);
+
+        Engine.Release(KeyCode.DownArrow);
+        body.velocity = Vector2.zero;
+        enemy.transform.position = hero.transform.position + new Vector3(0, 1.5f, 0);
+        Engine.Press(KeyCode.UpArrow);
+        Hold(KeyCode.X, 2);
+        Assert.Equal(2, enemy.hp);
+        Assert.Equal(-10, body.velocity.y, 3);
     }
 
     [Fact]
@@ -130,33 +144,34 @@ public class PlayerTests : World
     }
 
     [Fact]
-    public void HealUltAndArrow()
+    public void HealEveryFourthHitAndWCastsTheUltThatPinsTheHeroAndSendsAnArrow()
     {
         health.TakeDamage(1);
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < 3; i++)
         {
             health.Heal();
         }
         Engine.Step();
+        Assert.Equal(2, Scenes.FullHearts());
+        health.Heal();
+        Engine.Step();
         Assert.Equal(3, Scenes.FullHearts());
         Assert.True(Find<AudioSource>("HealSound").isPlaying);
 
-        health.FirstCharUltFill.fillAmount = 1;
-        Hold(KeyCode.W);
-        Assert.True(InState("Ult"));
-        Assert.Equal(0, health.FirstCharUltFill.fillAmount);
-        animator.Play("FirstCharUlt");
-        health.activateUltVelocity();
-        Vector3 pinned = hero.transform.position;
-        Hold(KeyCode.RightArrow, 5);
-        Assert.True(hero.transform.position == pinned);
-
         EnemyHealth enemy = Enemy(3, 0.5f);
-        health.CastArrow();
-        Engine.Step(20);
+        health.FirstCharUltFill.fillAmount = 1;
+        Hold(KeyCode.W, 2);
+        Assert.True(InState("FirstCharUlt"));
+        Assert.Equal(0, health.FirstCharUltFill.fillAmount);
+        Vector3 pinned = hero.transform.position;
+        Hold(KeyCode.RightArrow, 45);
+        Assert.True(hero.transform.position == pinned);
         Assert.Equal(3, enemy.hp);
         Assert.Same(enemy.transform, GameObject.Find("Spine(Clone)").transform.parent);
         Assert.Same(GameObject.Find("Spine(Clone)"), enemy.spine);
+        Hold(KeyCode.RightArrow, 10);
+        Assert.False(InState("FirstCharUlt"));
+        Assert.Equal(pinned.x + 1, hero.transform.position.x, 3);
     }
 
     [Fact]
