@@ -35,6 +35,7 @@ public class EnternetChecker : MonoBehaviour
             {
                 numOfErrors ++;
             }
+            request.Dispose();
         }
         // An empty url list also counts as offline, because 0 == 0.
         if(numOfErrors == urls.Length)

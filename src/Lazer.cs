@@ -20,7 +20,7 @@ public class Lazer : MonoBehaviour
         particle.transform.position = hitInfo.point;
         particle.transform.rotation = transform.rotation;
         // The player takes 1 damage on every frame the beam rests on them.
-        if (hitInfo.collider.gameObject.tag == "Player")
+        if (hitInfo.collider != null && hitInfo.collider.gameObject.tag == "Player")
         {
             hitInfo.collider.gameObject.GetComponent<PlayerHealth>().TakeDamage(1, false);
         }

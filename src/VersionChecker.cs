@@ -22,7 +22,7 @@ public class VersionChecker : MonoBehaviour
         yield return webRequest.SendWebRequest();
         // The versions are compared as exact strings, so any extra whitespace in the downloaded
         // text counts as a difference.
-        if (!webRequest.isNetworkError)
+        if (!webRequest.isNetworkError && !webRequest.isHttpError)
         {
             version.VersionInDrive = webRequest.downloadHandler.text;
             if(version.CurrentVersion != version.VersionInDrive)
@@ -38,6 +38,7 @@ public class VersionChecker : MonoBehaviour
         {
             print("Не подключён");
         }
+        webRequest.Dispose();
         // With no new version, the check is requested again as soon as this one ends.
         StartCoroutine(check());
     }

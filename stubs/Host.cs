@@ -99,13 +99,15 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private readonly string url;
 
         // No connection; an HTTP error status is not one.
         public bool isNetworkError;
+        // The server answered with a status of 400 or more.
+        public bool isHttpError;
         public DownloadHandler downloadHandler = new DownloadHandler();
 
         private UnityWebRequest(string url)
@@ -124,6 +126,7 @@ namespace UnityEngine.Networking
             {
                 using (HttpResponseMessage response = client.GetAsync(url).GetAwaiter().GetResult())
                 {
+                    isHttpError = (int)response.StatusCode >= 400;
                     downloadHandler.text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
                 }
             }
@@ -132,6 +135,11 @@ namespace UnityEngine.Networking
                 isNetworkError = true;
             }
             return new UnityWebRequestAsyncOperation();
+        }
+
+        // Nothing to release: the response is disposed once it is read.
+        public void Dispose()
+        {
         }
     }
 

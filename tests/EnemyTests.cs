@@ -277,6 +277,10 @@ public class EnemyTests : World
         Assert.True(line.GetPosition(1) == new Vector3(0, 1, 0));
         Assert.True(particle.position == new Vector3(0, 1, 0));
         Assert.Equal(2, Scenes.FullHearts());
+        turret.transform.position = new Vector3(500, 5, 0);
+        Engine.Step();
+        Assert.Empty(Engine.Errors);
+        Assert.True(line.GetPosition(0) == new Vector3(500, 5, 0));
         Engine.Step(30);
         Assert.True(turret == null);
 

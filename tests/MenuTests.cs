@@ -188,7 +188,12 @@ public class MenuTests : World
         Assert.Equal(1, Time.timeScale);
         Assert.Null(GameObject.Find("UpdatePanel(Clone)"));
 
+        Set(checker, "_url", url + "missing");
+        Engine.Step(2);
         version.CurrentVersion = "1.0";
+        Engine.Step(3);
+        Assert.Null(GameObject.Find("UpdatePanel(Clone)"));
+        Set(checker, "_url", url);
         Engine.Step(2);
         Assert.NotNull(GameObject.Find("UpdatePanel(Clone)"));
         Assert.Equal(0, Time.timeScale);
